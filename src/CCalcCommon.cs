@@ -285,38 +285,39 @@ namespace CalcCommon
             // Converts Absolute pressure to Gauge pressure
             public TValue AbsToGauge(TValue barPress)
             {
-                // The mirror of GaugeToAbs: absolute barometric pressure subtracted from a
-                // gauge-tagged value. The result carries the absolute unit id.
+                // The mirror of GaugeToAbs: the barometric pressure is converted to this absolute
+                // unit and subtracted, and the result carries the gauge partner's unit. Example:
+                // 114.7 psia with 14.7 psia gives 100 psig. Other units are returned as they are.
                 TValue convVal = this;
                 TValue barPressConv = new TValue();
 
                 switch ((UOM)uomId)
                 {
-                    case UOM.PSIG:
+                    case UOM.PSIA:
                         barPressConv = barPress.ConvertTo(UOM.PSIA);
                         break;
-                    case UOM.KGCM2G:
+                    case UOM.KGCM2A:
                         barPressConv = barPress.ConvertTo(UOM.KGCM2A);
                         break;
-                    case UOM.BARG:
+                    case UOM.BARA:
                         barPressConv = barPress.ConvertTo(UOM.BARA);
                         break;
-                    case UOM.KPAG:
+                    case UOM.KPAA:
                         barPressConv = barPress.ConvertTo(UOM.KPAA);
                         break;
-                    case UOM.MPAG:
+                    case UOM.MPAA:
                         barPressConv = barPress.ConvertTo(UOM.MPAA);
                         break;
 
                     // Currently no need to convert to UOM ATM
-                    case UOM.BARA:
-                    case UOM.KPAA:
-                    case UOM.MPAA:
+                    case UOM.BARG:
+                    case UOM.KPAG:
+                    case UOM.MPAG:
                         break;
                 }
 
                 if (barPressConv.uomId != (int)UOM.UNDEFINED)
-                    convVal.Assign(convVal.value - barPressConv.value, barPressConv.uomId);
+                    convVal.Assign(convVal.value - barPressConv.value, (int)GetGaugePressureUOM((UOM)barPressConv.uomId));
 
                 return convVal;
             }
@@ -365,8 +366,9 @@ namespace CalcCommon
         protected DbProviderFactory OdbcDBFactory = DbProviderFactories.GetFactory("System.Data.Odbc");
 
         /// <summary>
-        /// Set only by SetDataConn, SetOleDBDataSource and SetODBCDataSource. The constructors that
-        /// take a connection leave it null, and SetParms needs it.
+        /// Set to the factory of the connection's provider by the constructors that take a
+        /// connection or a file name, SetDataConn, SetOleDBDataSource and SetODBCDataSource;
+        /// SetParms needs it.
         /// </summary>
         protected DbProviderFactory currentDBFactory = null;
         protected DbConnection dataConn = null;
@@ -403,6 +405,7 @@ namespace CalcCommon
         public CCalcCommon(SqlConnection dataConnIn)
         {
             this.dataConn = dataConnIn;
+            this.currentDBFactory = this.SqlDBFactory;
         }
 
         /// <summary>
@@ -412,6 +415,7 @@ namespace CalcCommon
         public CCalcCommon(OleDbConnection dataConnIn)
         {
             this.dataConn = dataConnIn;
+            this.currentDBFactory = this.OleDBFactory;
         }
 
         /// <summary>
@@ -1527,10 +1531,10 @@ namespace CalcCommon
                             value *= (ixvavanFlag) ? 1 / Math.Pow(28.82 / specGrav, pFact) : Math.Pow(densStd * 0.4536, pFact);
                             break;
                         case UOM.TPH:
-                            value *= (ixvavanFlag) ? 1 / Math.Pow(28.82 / specGrav / 1000, pFact) : Math.Pow(densStd * 0.4536 / 1000, pFact);
+                            value *= (ixvavanFlag) ? 1 / Math.Pow(28.82 / specGrav * 1000, pFact) : Math.Pow(densStd * 0.4536 / 1000, pFact);
                             break;
                         case UOM.TPD:
-                            value *= (ixvavanFlag) ? 1 / Math.Pow(28.82 / specGrav / 1000 * 24, pFact) : Math.Pow(densStd * 0.4536 / 1000, pFact);
+                            value *= (ixvavanFlag) ? 1 / Math.Pow(28.82 / specGrav * 1000 / 24, pFact) : Math.Pow(densStd * 0.4536 / 1000 * 24, pFact);
                             break;
 
                         default:
@@ -1686,7 +1690,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                             break;
                         case UOM.LBPM:
                             value /= 60;
@@ -1729,13 +1732,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -1793,7 +1797,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                             break;
                          case UOM.LBHR:
                             value *= 60;
@@ -1837,13 +1840,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -1901,7 +1905,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                             break;
                         case UOM.LBHR:
                             value *= 3600;
@@ -1944,13 +1947,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -2008,7 +2012,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                             break;
                         case UOM.LBHR:
                             value /= .4536;
@@ -2051,13 +2054,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -2114,7 +2118,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                             break;
                         case UOM.LBHR:
                             value /= 0.000126;
@@ -2157,13 +2160,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -2220,7 +2224,6 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                         case UOM.TPH:
                             break;
                         case UOM.LBHR:
@@ -2264,13 +2267,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -2327,17 +2331,16 @@ namespace CalcCommon
                         case UOM.BAR:
                         case UOM.KPA:
                         case UOM.MPA:
-                        case UOM.BBLH:
                         case UOM.TPD:
                             break;
                         case UOM.LBHR:
-                            value /= 10.8864;
+                            value /= 0.0108864;
                             break;
                         case UOM.LBPM:
-                            value /= 653.184;
+                            value /= 0.653184;
                             break;
                         case UOM.LBPS:
-                            value /= 39191.04;
+                            value /= 39.19104;
                             break;
                         case UOM.KGHR:
                             value *= (41.666666666666664);
@@ -2371,13 +2374,14 @@ namespace CalcCommon
                                 return -1;
                             }
                         #endregion
-                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH conversion
+                        #region GPM, LPM, FT3M, LPH, BOPD, FT3PH, BBLH conversion
                         case UOM.GPM:
                         case UOM.LPM:
                         case UOM.FT3M:
                         case UOM.LPH:
                         case UOM.BOPD:
                         case UOM.FT3PH:
+                        case UOM.BBLH:
                             if (ConvertUnits(ref value, UOM.GPM, oldUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, true, ixvavanFlag) == 0)
                             {
                                 return ConvertUnits(ref value, UOM.GPM, newUom, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, 0, UOM.UNDEFINED, specGrav, false, ixvavanFlag);
@@ -2990,8 +2994,14 @@ namespace CalcCommon
                 return 0;
             }
 
+            // Otherwise an UNDEFINED class on either side returns -2.
+            if (secondClass == ANSIRatingClass.UNDEFINED)
+            {
+                return -2;
+            }
+
             // Ordering is written out per class because the enum values are not in pressure order.
-            // Any first class not listed, including UNDEFINED and CL_400, returns -2.
+            // A first class not listed, that is UNDEFINED, returns -2.
             switch (firstClass)
             {
                 // CL_150 is below every other class, since the equal case has already returned.
@@ -3006,7 +3016,7 @@ namespace CalcCommon
                     {
                         return -1;
                     }
-                case ANSIRatingClass.CL_600:
+                case ANSIRatingClass.CL_400:
                     if (secondClass == ANSIRatingClass.CL_150 || secondClass == ANSIRatingClass.CL_300)
                     {
                         return 1;
@@ -3015,8 +3025,17 @@ namespace CalcCommon
                     {
                         return -1;
                     }
-                // CL_900 is above anything except 1500 and 2500, including an undefined second
-                // class.
+                case ANSIRatingClass.CL_600:
+                    if (secondClass == ANSIRatingClass.CL_150 || secondClass == ANSIRatingClass.CL_300 ||
+                             secondClass == ANSIRatingClass.CL_400)
+                    {
+                        return 1;
+                    }
+                    else
+                    {
+                        return -1;
+                    }
+                // CL_900 is above anything except 1500 and 2500.
                 case ANSIRatingClass.CL_900:
                     if (secondClass == ANSIRatingClass.CL_1500 ||
                              secondClass == ANSIRatingClass.CL_2500)
