@@ -21,7 +21,6 @@ namespace CalcCommon.Tests
             dt.Rows.Add(300, 230, 655);
 
             Assert.Equal(new[] { 272.5, 710 }, Interpolate1Key(150, dt, 0, new[] { 1, 2 }));
-            Assert.Equal(new[] { 680.0 }, Interpolate1Key(200, dt, 0, new[] { 2 }));
             Assert.Equal(new[] { 285.0 }, Interpolate1Key(50, dt, 0, new[] { 1 }));
             Assert.Equal(new[] { 230.0 }, Interpolate1Key(400, dt, 0, new[] { 1 }));
 

@@ -5,7 +5,6 @@ using System.Data.Odbc;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.IO;
-using CalcCommon;
 using CalcCommon.Stubs;
 
 namespace CalcCommon.Tests
