@@ -1489,13 +1489,13 @@ namespace CalcCommon
                             // When the flag is set, fixed factors and the specific gravity replace
                             // the density ratios. Without the flag, std and norm densities must be
                             // non-zero or the factor becomes infinite or NaN.
-                            value *= (ixvavanFlag) ? 1 / Math.Pow(37, pFact) : Math.Pow((densNorm / densStd / 35.314), pFact);
+                            value *= (ixvavanFlag) ? 1 / Math.Pow(37, pFact) : Math.Pow((densStd / densNorm / 35.314), pFact);
                             break;
                         case UOM.SM3D:
                             value *= Math.Pow((0.67961714900606), pFact);
                             break;
                         case UOM.NM3D:
-                            value *= (ixvavanFlag) ? 1 / Math.Pow(1, pFact) : Math.Pow((densNorm / densStd * 0.67961714900606), pFact);
+                            value *= (ixvavanFlag) ? Math.Pow(24.0 / 37, pFact) : Math.Pow((densStd / densNorm * 0.67961714900606), pFact);
                             break;
                         case UOM.ACFM:
                             value /= (ixvavanFlag) ? Math.Pow(specGrav * 60, pFact) : Math.Pow((densAct / densStd * 60), pFact);
@@ -2636,6 +2636,11 @@ namespace CalcCommon
                 case UOM.MPA: return "MPa";
                 case UOM.M3HR: return "m3/hr";
                 case UOM.M3D: return "m3/d";
+                case UOM.BBLH: return "bbl/hr";
+                case UOM.TPH: return "t/hr";
+                case UOM.TPD: return "t/d";
+                case UOM.ACFM: return "acfm";
+                case UOM.ACFH: return "acfh";
                 default: return "UNDEFINED";
             }
         }

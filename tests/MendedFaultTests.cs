@@ -68,6 +68,35 @@ namespace CalcCommon.Tests
         }
 
         [Fact]
+        public void NormalCubicMetresHoldTheNormalDensity()
+        {
+            Densities dens = new Densities { std = Val(0.0765, UOM.LBFT3), norm = Val(0.0808, UOM.LBFT3) };
+            Assert.Equal(26.8104, Val(1000, UOM.SCFH).ConvertTo(UOM.NM3HR, dens).value, 4);
+            Assert.Equal(643.449, Val(1000, UOM.SCFH).ConvertTo(UOM.NM3D, dens).value, 3);
+            Assert.Equal(35.0463, Val(100, UOM.LBHR).ConvertTo(UOM.NM3HR, dens).value, 4);
+            Assert.Equal(105.621, Val(100, UOM.NM3HR).ConvertTo(UOM.SM3HR, dens).value, 3);
+        }
+
+        [Fact]
+        public void WithTheFlagNormalCubicMetresPerDayAreTwentyFourTimesPerHour()
+        {
+            Assert.Equal(27.027, Val(1000, UOM.SCFH).ConvertTo(UOM.NM3HR, 0.6, true).value, 3);
+            Assert.Equal(648.649, Val(1000, UOM.SCFH).ConvertTo(UOM.NM3D, 0.6, true).value, 3);
+            Assert.Equal(24, Val(1, UOM.NM3HR).ConvertTo(UOM.NM3D, 0.6, true).value, 9);
+        }
+
+        [Theory]
+        [InlineData(UOM.BBLH, "bbl/hr")]
+        [InlineData(UOM.TPH, "t/hr")]
+        [InlineData(UOM.TPD, "t/d")]
+        [InlineData(UOM.ACFM, "acfm")]
+        [InlineData(UOM.ACFH, "acfh")]
+        public void EveryConvertedFlowUnitHasALabel(UOM uom, string label)
+        {
+            Assert.Equal("2 " + label, Val(2, uom).ToString());
+        }
+
+        [Fact]
         public void RatingClass400AndAnUndefinedClassCompareInPressureOrder()
         {
             Assert.Equal(1, CompareANSIRatingClasses(ANSIRatingClass.CL_400, ANSIRatingClass.CL_300));
