@@ -2873,8 +2873,8 @@ namespace CalcCommon
             public CalcMessageList GetCopy()
             {
                 CalcMessageList newMessages = new CalcMessageList();
-                newMessages.errors = new ArrayList(errors);
-                newMessages.warnings = new ArrayList(warnings);
+                newMessages.errors = GetErrors();
+                newMessages.warnings = GetWarnings();
                 return newMessages;
             }
 
@@ -2883,7 +2883,7 @@ namespace CalcCommon
                 int errIdx = -1;
                 // The loop ends at the first match, so the index of the earliest message with that
                 // id is returned, or -1.
-                for (int i=0; i < errors.Count && errIdx == -1; i++)
+                for (int i=0; errors != null && i < errors.Count && errIdx == -1; i++)
                 {
                     if (((CalcMessage)errors[i]).msgId == msgId)
                     {
@@ -2897,7 +2897,7 @@ namespace CalcCommon
             public int IndexOfWarning(long msgId)
             {
                 int warnIdx = -1;
-                for (int i=0; i < warnings.Count && warnIdx == -1; i++)
+                for (int i=0; errors != null && i < warnings.Count && warnIdx == -1; i++)
                 {
                     if (((CalcMessage)warnings[i]).msgId == msgId)
                     {
@@ -2986,7 +2986,9 @@ namespace CalcCommon
                 foreach (DbParameter p in parms)
                     dbCmd.Parameters.Add(p);
             }
-            return dbCmd.ExecuteScalar();
+            object result = dbCmd.ExecuteScalar();
+            dbCmd.Dispose();
+            return result;
         }
 
 

@@ -11,6 +11,10 @@ namespace CalcCommon.Tests
         {
             CalcMessageList list = new CalcMessageList();
             Assert.True(list.NoMessages());
+            // A list that was never set up copies to another such list and finds nothing.
+            Assert.False(list.GetCopy().Initialized());
+            Assert.Equal(-1, list.IndexOfError(101));
+            Assert.Equal(-1, list.IndexOfWarning(200));
             list.AddMessage(101, true, new[] { "FV-1", "250" });
             list.AddMessage(102, true, new string[] { }, "user value");
             list.AddMessage(101, true);
