@@ -574,7 +574,7 @@ namespace CalcCommon
             // An undefined source or target fails with -1. Same-unit conversions succeed with 0
             // and leave the value untouched, which also covers the density normalisation below
             // when densities are already lb/ft3.
-            if (oldUom == UOM.UNDEFINED || (int)newUom == 0) return -1;
+            if (oldUom == UOM.UNDEFINED || newUom == UOM.UNDEFINED) return -1;
             if (oldUom == newUom) return 0;
             double absAtmPress = atmPress;
 
@@ -619,7 +619,7 @@ namespace CalcCommon
                             // absolute form of the same unit family, then converts absolute to
                             // absolute. An atmospheric pressure with an undefined unit makes this
                             // fail with -1. Example: 100 psig with 14.7 psia gives 114.7 psia.
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.PSIA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.PSIA) == 0)
                             {
                                 value += absAtmPress;
                                 return ConvertUnits(ref value, UOM.PSIA, newUom);
@@ -655,7 +655,7 @@ namespace CalcCommon
                         case UOM.KPAA:
                         case UOM.MPAA:
                         case UOM.ATM:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.BARA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.BARA) == 0)
                             {
                                 value += absAtmPress;
                                 return ConvertUnits(ref value, UOM.BARA, newUom);
@@ -690,7 +690,7 @@ namespace CalcCommon
                         case UOM.KPAA:
                         case UOM.MPAA:
                         case UOM.ATM:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.KGCM2A) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.KGCM2A) == 0)
                             {
                                 value += absAtmPress;
                                 return ConvertUnits(ref value, UOM.KGCM2A, newUom);
@@ -725,7 +725,7 @@ namespace CalcCommon
                         case UOM.KPAA:
                         case UOM.MPAA:
                         case UOM.ATM:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.KPAA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.KPAA) == 0)
                             {
                                 value += absAtmPress;
                                 return ConvertUnits(ref value, UOM.KPAA, newUom);
@@ -761,7 +761,7 @@ namespace CalcCommon
                         case UOM.KPAA:
                         case UOM.MPAA:
                         case UOM.ATM:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.MPAA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.MPAA) == 0)
                             {
                                 value += absAtmPress;
                                 return ConvertUnits(ref value, UOM.MPAA, newUom);
@@ -801,7 +801,7 @@ namespace CalcCommon
                             // An absolute-to-gauge conversion subtracts the atmospheric pressure
                             // in the same absolute unit, then converts gauge to gauge within the
                             // gauge family.
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.PSIA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.PSIA) == 0)
                             {
                                 value -= absAtmPress;
                                 return ConvertUnits(ref value, UOM.PSIG, newUom);
@@ -838,7 +838,7 @@ namespace CalcCommon
                         case UOM.BARG:
                         case UOM.KPAG:
                         case UOM.MPAG:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.BARA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.BARA) == 0)
                             {
                                 value -= absAtmPress;
                                 return ConvertUnits(ref value, UOM.BARG, newUom);
@@ -877,7 +877,7 @@ namespace CalcCommon
                         case UOM.BARG:
                         case UOM.KPAG:
                         case UOM.MPAG:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.KGCM2A) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.KGCM2A) == 0)
                             {
                                 value -= absAtmPress;
                                 return ConvertUnits(ref value, UOM.KGCM2G, newUom);
@@ -914,7 +914,7 @@ namespace CalcCommon
                         case UOM.BARG:
                         case UOM.KPAG:
                         case UOM.MPAG:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.KPAA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.KPAA) == 0)
                             {
                                 value -= absAtmPress;
                                 return ConvertUnits(ref value, UOM.KPAG, newUom);
@@ -951,7 +951,7 @@ namespace CalcCommon
                         case UOM.BARG:
                         case UOM.KPAG:
                         case UOM.MPAG:
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.MPAA) == 0)
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.MPAA) == 0)
                             {
                                 value -= absAtmPress;
                                 return ConvertUnits(ref value, UOM.MPAG, newUom);
@@ -991,7 +991,7 @@ namespace CalcCommon
                             // ATM has no gauge partner, so both the value and the atmospheric
                             // pressure are taken to psia before subtracting, and the result then
                             // goes psig to the target.
-                            if (ConvertUnits(ref absAtmPress, (UOM)atmPressUom, UOM.PSIA) == 0
+                            if (ConvertUnits(ref absAtmPress, atmPressUom, UOM.PSIA) == 0
                                     && ConvertUnits(ref value, UOM.ATM, UOM.PSIA) == 0)
                             {
                                 value -= absAtmPress;
