@@ -3635,15 +3635,15 @@ namespace CalcCommon
             // tell "mapped to the same number" from "not mapped".
             if (vsID == 0) return 0; // run a sanity check and return NOT FOUND if needed. 
             string query = "SELECT CVRSPEQ_ID FROM BECKERMOONEY_VALSPEQ_ID_MAP WHERE ID_TYPE = " + (int)idType + " AND VALSPEQ_ID = " + vsID;
-            object o0 = CCalcCommon.GetScalar(dataConn, query);
-            return (int)(o0 ?? vsID); // returns vsID if null
+            object mappedId = CCalcCommon.GetScalar(dataConn, query);
+            return (int)(mappedId ?? vsID); // returns vsID if null
         }
         public int CVRIDToVSID(int cvrID, IDType idType) 
         {
             if (cvrID == 0) return 0; // run a sanity check and return NOT FOUND if needed. 
             string query = "SELECT VALSPEQ_ID FROM BECKERMOONEY_VALSPEQ_ID_MAP WHERE ID_TYPE = " + (int)idType + " AND CVRSPEQ_ID = " + cvrID;
-            object o0 = CCalcCommon.GetScalar(dataConn, query);
-            return (int)(o0 ?? cvrID); // returns cvrID if null
+            object mappedId = CCalcCommon.GetScalar(dataConn, query);
+            return (int)(mappedId ?? cvrID); // returns cvrID if null
         }
 
         // returns 0 for NaN or infinite values
